@@ -1,0 +1,98 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Adds click and drag listeners at runtime; a drag marks the gesture so the click that follows it
+/// does not count as a tap.
+/// </summary>
+public class ClickTrigger : MonoBehaviour
+{
+    public PLayerReactionCollection playreactioncollection;
+    public bool ClickIsMove;//是否需要移动
+    public Animator PlayerAnimator;
+    private bool Is_Start_AfterToilet;
+    public float Delay_Time;
+    private bool ismove;
+    public void Start()
+    {
+        UnityEngine.Events.UnityAction<BaseEventData> _onclickDownR = new UnityEngine.Events.UnityAction<BaseEventData>(Click);
+        EventTrigger.Entry _TriggerEntryClickDown = new EventTrigger.Entry();
+        _TriggerEntryClickDown.eventID = EventTriggerType.PointerClick;
+        _TriggerEntryClickDown.callback.AddListener(_onclickDownR);
+
+
+        UnityEngine.Events.UnityAction<BaseEventData> _onTouchMove = new UnityEngine.Events.UnityAction<BaseEventData>(TouchMove);
+        EventTrigger.Entry _TriggerEntryTouchMove = new EventTrigger.Entry();
+        _TriggerEntryTouchMove.eventID = EventTriggerType.Drag;
+        _TriggerEntryTouchMove.callback.AddListener(_onTouchMove);
+
+
+        // The EventTrigger is added here, so the object must not already rely on its own
+        // EventTrigger for these events.
+        EventTrigger _trigger = this.gameObject.AddComponent<EventTrigger>();
+        _trigger.triggers.Add(_TriggerEntryClickDown);
+        _trigger.triggers.Add(_TriggerEntryTouchMove);
+
+        Is_Start_AfterToilet = false;
+        StartCoroutine(WaitToClick());
+    }
+
+    IEnumerator WaitToClick()
+    {
+        // Taps are ignored until Delay_Time seconds after Start.
+        yield return new WaitForSeconds(Delay_Time);
+        Is_Start_AfterToilet = true;
+    }
+
+    private void Click(BaseEventData _data)
+    {
+        if (PlayerPrefsKey.IsMouseOverUI)
+        {
+            return;
+        }
+
+        if (!Is_Start_AfterToilet)
+        {
+            return;
+        }
+
+        if (!ismove)
+        {
+            if (ClickIsMove)
+            {
+                ClickMoveMethed();
+            }
+            else
+            {
+                ClickMethod();
+            }
+
+        }
+
+        // Cleared on every click, so only the click that ends a drag is swallowed.
+        ismove = false;
+
+    }
+
+    /// <summary>
+    /// 点击方法
+    /// </summary>
+    public virtual void ClickMethod()
+    {
+        playreactioncollection.React();
+    }
+
+    /// <summary>
+    /// 食物点击方法
+    /// </summary>
+    public virtual void ClickMoveMethed()
+    { }
+    /// <summary>
+    /// 操作触摸开始移动时
+    /// </summary>
+    private void TouchMove(BaseEventData _data)
+    {
+        ismove = true;
+    }
+}
