@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public class FurnitureGameObjectData : FurnitureData
+{
+    public string furniture_gameobj;
+
+    protected override string FurniturePath
+    {
+        get { return furniture_gameobj; }
+    }
+}

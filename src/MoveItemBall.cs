@@ -1,0 +1,7 @@
+public class MoveItemBall : MoveItem
+{
+    protected override bool ShowProgress
+    {
+        get { return true; }
+    }
+}

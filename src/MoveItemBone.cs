@@ -1,0 +1,7 @@
+public class MoveItemBone : MoveItem
+{
+    protected override bool ShowProgress
+    {
+        get { return false; }
+    }
+}

@@ -1,0 +1,7 @@
+public class MoveItemFrisBee : MoveItem
+{
+    protected override bool ShowProgress
+    {
+        get { return false; }
+    }
+}

@@ -1,0 +1,7 @@
+public class MoveItemLighting : MoveItem
+{
+    protected override bool ShowProgress
+    {
+        get { return true; }
+    }
+}

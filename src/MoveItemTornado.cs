@@ -1,0 +1,7 @@
+public class MoveItemTornado : MoveItem
+{
+    protected override bool ShowProgress
+    {
+        get { return true; }
+    }
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// The panel listing a furniture reaction's entries; picking one selects and shows it.
+/// </summary>
+public class UIFurnitureInfo : MonoBehaviour
+{
+    public static UIFurnitureInfo instance;
+
+    public GameObject _game_obj;
+    /// <summary>
+    /// One button an entry.
+    /// </summary>
+    public GameObject[] _furniture_items;
+    ReplacFurnitureReaction current_reaction;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void ShowFurnitureInfo(ReplacFurnitureReaction _reaction)
+    {
+        current_reaction = _reaction;
+        _game_obj.SetActive(true);
+        for (int i = 0; i < _furniture_items.Length; i++)
+        {
+            _furniture_items[i].SetActive(i < _reaction.furnituredatas.Length);
+        }
+    }
+
+    public void ClickFurnitureItem(int _current_tag)
+    {
+        current_reaction.SelectCurrentTag(_current_tag);
+        current_reaction.ShowCurrentTagObj(_current_tag);
+    }
+
+    public void _Hide()
+    {
+        _game_obj.SetActive(false);
+    }
+
+    /// <summary>
+    /// Lets go of the reaction the panel was showing.
+    /// </summary>
+    public void Buttonback()
+    {
+        current_reaction = null;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UIScreenShot : MonoBehaviour
+{
+    public GameObject ScreenShotPanel;
+
+    public void CloseScreenShot()
+    {
+        ScreenShotPanel.SetActive(false);
+    }
+}
