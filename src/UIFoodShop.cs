@@ -12,7 +12,7 @@ public class UIFoodShop : MonoBehaviour
     /// <summary>
     /// One label a special food, each named after its food.
     /// </summary>
-    public UILabel[] SpecialFoodNum;
+    public UILabel[] SpecialFoodNum = new UILabel[0];
     public UILabel SnapFood;
 
     void Awake()

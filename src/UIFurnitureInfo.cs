@@ -11,7 +11,7 @@ public class UIFurnitureInfo : MonoBehaviour
     /// <summary>
     /// One button an entry.
     /// </summary>
-    public GameObject[] _furniture_items;
+    public GameObject[] _furniture_items = new GameObject[0];
     ReplacFurnitureReaction current_reaction;
 
     void Awake()
@@ -41,10 +41,11 @@ public class UIFurnitureInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Lets go of the reaction the panel was showing.
+    /// Closes the panel and lets go of the reaction it was showing.
     /// </summary>
     public void Buttonback()
     {
+        _game_obj.SetActive(false);
         current_reaction = null;
     }
 }

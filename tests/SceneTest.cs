@@ -19,6 +19,7 @@ public abstract class SceneTest
         Advertisement.NextResult = ShowResult.Finished;
         Application.OpenedURLs.Clear();
         Application.QuitCalled = false;
+        Application.productName = "Pet";
         UM_ShareUtility.Shared.Clear();
         AndroidNativeUtility.InstalledPackages.Clear();
     }
