@@ -26,13 +26,16 @@ public abstract class MoveItem : MonoBehaviour
         transform.position = Player.position;
         transform.DOMove(Player.position + MoveOffset, MoveTime);
         time_left = MoveTime;
-        IsMove = true;
     }
 
+    /// <summary>
+    /// The toy is in play (IsMove) from its first frame out until its time is over.
+    /// </summary>
     void Update()
     {
-        if (!IsMove)
+        if (time_left <= 0)
             return;
+        IsMove = true;
         time_left -= Time.deltaTime;
         if (ShowProgress)
         {
@@ -53,6 +56,7 @@ public abstract class MoveItem : MonoBehaviour
     public void Stop()
     {
         IsMove = false;
+        time_left = 0;
         gameObject.SetActive(false);
     }
 }
