@@ -54,7 +54,7 @@ public class Kitchen
             var slot = Child("Slot" + i, foods);
             slot.transform.localPosition = new Vector3(i - 1, 0, 0);
             var reactions = slot.AddComponent<PLayerReactionCollection>();
-            reactions.reactions = new PlayerReaction[] { ScriptableObject.CreateInstance<PLayerFinalIkEnterReaction>(), ScriptableObject.CreateInstance<PLayerFinalIkEnterReaction>() };
+            reactions.reactions = new PlayerReaction[] { ScriptableObject.CreateInstance<PLayerFinalIkEnterReaction>(), ScriptableObject.CreateInstance<PLayerFinalIkEnterReaction>(), ScriptableObject.CreateInstance<PLayerFinalIkTransferReaction>() };
             reactions.reactions[1].delay = 1.5f;
             k.Slots[i] = slot.AddComponent<ProductFood>();
             k.Slots[i].clickreactioncollection = reactions;
