@@ -36,9 +36,8 @@ public class AndroidNotificationManager : SA.Common.Pattern.Singleton<AndroidNot
 
 public class AN_PackageCheckResult
 {
-    public readonly string packageName;
     public readonly bool IsSucceeded;
-    public AN_PackageCheckResult(string packageName, bool installed) { this.packageName = packageName; IsSucceeded = installed; }
+    public AN_PackageCheckResult(bool installed) { IsSucceeded = installed; }
 }
 
 /// <summary>Answers package checks from InstalledPackages, which the host sets.</summary>
@@ -48,7 +47,7 @@ public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUti
     public static event Action<AN_PackageCheckResult> OnPackageCheckResult;
     public void CheckIsPackageInstalled(string packageName)
     {
-        OnPackageCheckResult?.Invoke(new AN_PackageCheckResult(packageName, InstalledPackages.Contains(packageName)));
+        OnPackageCheckResult?.Invoke(new AN_PackageCheckResult(InstalledPackages.Contains(packageName)));
     }
 }
 
