@@ -18,17 +18,7 @@ public class MoveRotateControl : MonoBehaviour
     public List<Index> GetUnlinkedRotate()
     {
         MoveBubbleGrid _grid = GetComponent<MoveBubbleGrid>();
-        List<Index> _all = new List<Index>();
-        for (int r = 0; r < G.moverows; r++)
-        {
-            for (int c = 0; c < G.movecols; c++)
-            {
-                if (_grid.Get(r, c) != null)
-                {
-                    _all.Add(new Index(r, c));
-                }
-            }
-        }
+        List<Index> _all = Occupied(_grid);
         List<Index> _linked = _all.FindAll(i => Touching(_grid.Get(i).transform.position, transform.position));
         for (int k = 0; k < _linked.Count; k++)
         {
@@ -76,21 +66,26 @@ public class MoveRotateControl : MonoBehaviour
     public bool IsCollidingOthers(Vector3 _pos, float _scale)
     {
         MoveBubbleGrid _grid = GetComponent<MoveBubbleGrid>();
+        return Occupied(_grid).Exists(i =>
+        {
+            float _distance = Vector3.Distance(_grid.Get(i).transform.position, _pos);
+            return _distance > 0 && _distance < _scale * 2 * G.radius;
+        });
+    }
+
+    List<Index> Occupied(MoveBubbleGrid _grid)
+    {
+        List<Index> _cells = new List<Index>();
         for (int r = 0; r < G.moverows; r++)
         {
             for (int c = 0; c < G.movecols; c++)
             {
-                Bubble _bubble = _grid.Get(r, c);
-                if (_bubble != null)
+                if (_grid.Get(r, c) != null)
                 {
-                    float _distance = Vector3.Distance(_bubble.transform.position, _pos);
-                    if (_distance > 0 && _distance < _scale * 2 * G.radius)
-                    {
-                        return true;
-                    }
+                    _cells.Add(new Index(r, c));
                 }
             }
         }
-        return false;
+        return _cells;
     }
 }

@@ -55,15 +55,16 @@ public static class PlayerPrefsKey
     {
         List<string> _foodlist = GetCurrentFood();
         int _index = _foodlist.FindIndex(f => f.Split('+')[0] == _name);
-        int _count = _num + (_index >= 0 ? int.Parse(_foodlist[_index].Split('+')[1]) : 0);
-        string _entry = _name + "+" + _count + "+" + (_index >= 0 ? _foodlist[_index].Split('+')[2] : _eatvalue.ToString());
+        string[] _old = _index >= 0 ? _foodlist[_index].Split('+') : new[] { _name, "0", _eatvalue.ToString() };
+        int _count = _num + int.Parse(_old[1]);
         if (_index < 0)
         {
-            if (_count > 0) _foodlist.Add(_entry);
+            _index = _foodlist.Count;
+            _foodlist.Add(null);
         }
-        else if (_count > 0)
+        if (_count > 0)
         {
-            _foodlist[_index] = _entry;
+            _foodlist[_index] = _name + "+" + _count + "+" + _old[2];
         }
         else
         {
