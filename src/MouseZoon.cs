@@ -456,8 +456,9 @@ public class MouseZoon : MonoBehaviour {
 
 	public void OnTriggerExit(Collider other){
 		if (other.CompareTag ("Pickup")) {
-			// When hunger is 100 or more this returns without clearing CanEatFood.
+			// Leaving always clears CanEatFood; a full pet's mouth never opened, so it gets no CloseNull.
 			if (PlayerPrefsKey.GetStateHungerData () >= 100) {
+				CanEatFood = false;
 				return;
 			}
 			if (CanEatFood == true) {

@@ -18,9 +18,6 @@ public class TouchMoveTrigger : MonoBehaviour {
     }
     void Start()
 	{
-		// Start runs after OnEnable, so the return spot is wherever the item sits on its first
-		// frame.
-		startposition = transform.position;
 		UnityAction <BaseEventData> DownTriggerMethed = new UnityAction<BaseEventData>(TouchMove);
 		EventTrigger.Entry DownEntry = new EventTrigger.Entry();
 		DownEntry.eventID = EventTriggerType.Drag; //這邊約定為Drag事件   
@@ -44,6 +41,8 @@ public class TouchMoveTrigger : MonoBehaviour {
 	}
 
 	void  TouchBegin(BaseEventData _data){  //設定BeginDrag事件監聽所要執行的程式
+		// The return spot is wherever the item sits when the drag begins.
+		startposition = transform.position;
 		TouchBeginMethed ();
 	}
 	

@@ -8,6 +8,8 @@ public class FeedingTests : SceneTest
     [Fact]
     public void TapFeedsAFoodThatMovesToTheMouth()
     {
+        PlayerPrefsKey.IsFirstInstall = false;
+        PlayerPrefs.SetString("CurrentFood", "Cake+1+5|Chocolatecake+1+8|Burrito+1+5");
         Kitchen k = Kitchen.Build();
         Host.Run(2f);
         GameObject food = k.FoodIn(1);
@@ -19,7 +21,7 @@ public class FeedingTests : SceneTest
         Host.Run(0.2f);
 
         Assert.Equal(new[] { "Cake+1+5", "Burrito+1+5" }, PlayerPrefsKey.GetCurrentFood());
-        Assert.Equal(55, PlayerPrefsKey.GetStateHungerData());
+        Assert.Equal(58, PlayerPrefsKey.GetStateHungerData());
         Assert.True(k.Pet.GetBool("CloseEat"));
         Assert.False(food);
         Host.Run(1f);
@@ -76,6 +78,11 @@ public class FeedingTests : SceneTest
         Assert.False(food);
         Assert.Equal(new[] { "Cake+1+5", "Burrito+1+5" }, PlayerPrefsKey.GetCurrentFood());
         Assert.Equal(55, PlayerPrefsKey.GetStateHungerData());
+
+        k.Mouth.ButtonLeft();
+        Host.Run(0.5f);
+        Drop(food = k.FoodIn(1), 3, 2);
+        Assert.Equal(k.Slots[1].transform.position.x, food.transform.position.x);
     }
 
     [Fact]
@@ -105,9 +112,16 @@ public class FeedingTests : SceneTest
     public void AFullPetRefusesFood()
     {
         PlayerPrefsKey.SetStateData(PlayerPrefsKey.StateHunger, 100);
+        PlayerPrefsKey.AddCurrentFood("SyrupHungry", 1, 0);
         Kitchen k = Build(PlayerAniController.PlayerType.Puppy);
-        GameObject food = k.FoodIn(1);
+        GameObject food = k.FoodIn(0), syrup = k.FoodIn(1);
         Vector3 start = food.transform.position;
+
+        Send(syrup, EventTriggerType.BeginDrag);
+        Move(syrup, 0, -1.3f);
+        Move(syrup, 3, 2);
+        Send(syrup, EventTriggerType.EndDrag);
+        Assert.Equal(100, PlayerPrefsKey.GetStateHungerData());
 
         Tap(food);
         Host.Run(0.7f);
@@ -115,7 +129,7 @@ public class FeedingTests : SceneTest
         Drop(food, 0, -1.3f);
         Assert.False(k.Pet.GetBool("Open"));
         Assert.Equal(start, food.transform.position);
-        Assert.Equal(3, PlayerPrefsKey.GetCurrentFood().Count);
+        Assert.Equal(4, PlayerPrefsKey.GetCurrentFood().Count);
     }
 
     [Fact]
