@@ -54,12 +54,12 @@ public class FoamFactory : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Removes only the first bubble within 0.2 on z, and adds the per-bubble share to cleanliness.
+    /// Removes only the first bubble within 0.2 of _pos, and adds the per-bubble share to cleanliness.
     /// </summary>
     public void DestoryFoam(Vector3 _pos) {
         foreach(GameObject _foam in foam_list)
         {
-            if(Mathf.Abs(_pos.z-_foam.transform.position.z)<=0.2f)
+            if(Vector3.Distance(_pos, _foam.transform.position)<=0.2f)
             {
                 foam_list.Remove(_foam);
                 Destroy(_foam);

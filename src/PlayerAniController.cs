@@ -96,8 +96,16 @@ public class PlayerAniController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// When the drag ends, the look IK that IkCall let go of looks again.
+    /// </summary>
     public void SetDragState(bool _isdrag)
     {
+        AimIK _aim = PlayerAni.GetComponent<AimIK>();
+        if (!_isdrag && _aim)
+        {
+            _aim.enabled = true;
+        }
         if (DragEvent != null)
         {
             DragEvent(this, _isdrag ? 1 : 0);

@@ -41,7 +41,7 @@ public class PlayerIK : MonoBehaviour {
         PlayerControl.SetDragState(false);
         SelectCircle.SetActive(false);
         PlayerAni.SetBool("Drag" , false);
-        // The agent is left disabled here.
+        PlayerAgent.enabled = true;
         PlayerTree.EnableBehavior();
     }
 }

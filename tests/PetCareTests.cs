@@ -156,9 +156,9 @@ public class PetCareTests : SceneTest
         EventTrigger.Send(pet, EventTriggerType.EndDrag);
         Assert.Equal("10", drags);
         Assert.False(ik.SelectCircle.activeSelf || ani.GetBool("Drag"));
-        Assert.True(ik.PlayerTree.enabled);
+        Assert.True(ik.PlayerTree.enabled && aim.enabled && agent.enabled);
 
-        agent.enabled = true; agent.isOnNavMesh = false;
+        agent.isOnNavMesh = false;
         EventTrigger.Send(pet, EventTriggerType.BeginDrag);
         Assert.True(agent.enabled);
     }
@@ -184,7 +184,11 @@ public class PetCareTests : SceneTest
         Host.Frame();
         Assert.Equal(19, bubbles());
         Assert.Equal(62, state.PlayerValueClean);
-        for (int i = 0; i < 19; i++) foam.DestoryFoam(Vector3.zero);
+        foam.DestoryFoam(new Vector3(100, 100, 0.1f));
+        Host.Frame();
+        Assert.Equal(19, bubbles());
+        Assert.Equal(62, state.PlayerValueClean);
+        for (int i = 1; i < 20; i++) foam.DestoryFoam(new Vector3(i * 0.25f, 0, 0));
         Host.Frame();
         Assert.Equal(0, bubbles());
         Assert.Equal(100, state.PlayerValueClean);
