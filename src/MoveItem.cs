@@ -3,7 +3,7 @@ using DG.Tweening;
 
 /// <summary>
 /// A toy thrown for the dog: it shows, moves out from the pet over MoveTime, and when that time is
-/// over hands back to MoveItemDog.
+/// over, or it is stopped while in play, hands back to MoveItemDog.
 /// </summary>
 public abstract class MoveItem : MonoBehaviour
 {
@@ -23,18 +23,23 @@ public abstract class MoveItem : MonoBehaviour
     public void StartMove()
     {
         gameObject.SetActive(true);
-        transform.position = Player.position;
-        transform.DOMove(Player.position + MoveOffset, MoveTime);
         time_left = MoveTime;
     }
 
     /// <summary>
-    /// The toy is in play (IsMove) from its first frame out until its time is over.
+    /// The toy is in play (IsMove) from its first frame out until its time is over. It leaves on
+    /// that first frame, from the pet at the spot where MoveItemDog puts it after StartMove.
     /// </summary>
     void Update()
     {
         if (time_left <= 0)
             return;
+        if (time_left == MoveTime)
+        {
+            transform.DOKill();
+            transform.position = Player.position;
+            transform.DOMove(Player.position + MoveOffset, MoveTime);
+        }
         IsMove = true;
         time_left -= Time.deltaTime;
         if (ShowProgress)
@@ -47,16 +52,28 @@ public abstract class MoveItem : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Lands the toy in play.
+    /// </summary>
     public void EndMove()
     {
         Stop();
-        ItemDog.MoveItemEnd();
     }
 
+    /// <summary>
+    /// Ends the toy's move and hides it; a toy in play hands back as a landed toy does, unless its
+    /// scene is being unloaded and the pet's CanDragPlayer is gone already.
+    /// </summary>
     public void Stop()
     {
+        bool _in_play = IsMove || time_left > 0;
         IsMove = false;
         time_left = 0;
+        transform.DOKill();
         gameObject.SetActive(false);
+        if (_in_play && ItemDog.DragSet)
+        {
+            ItemDog.MoveItemEnd();
+        }
     }
 }

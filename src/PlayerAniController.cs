@@ -48,10 +48,21 @@ public class PlayerAniController : MonoBehaviour
     public MoveItemBall BallControl;
     [HideInInspector]
     public bool IsMoveBall;
+    int toy_thrown;
 
+    /// <summary>
+    /// Plays the action. While a toy is in play (IsMoveBall), a throw of another toy (1 to 5) does
+    /// nothing; the lightning may be thrown again.
+    /// </summary>
     public void ClickAniButton(string _name)
     {
         int _action = int.Parse(_name);
+        if (_action >= 1 && _action <= 5)
+        {
+            if (IsMoveBall && !(_action == 5 && toy_thrown == 5))
+                return;
+            toy_thrown = _action;
+        }
         PlayerAni.SetInteger("ActionType", _action);
         if (MoveComplete != null)
         {

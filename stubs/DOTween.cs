@@ -66,12 +66,17 @@ namespace DG.Tweening
         {
             return t.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
+        /// <summary>Ends the target's tweens where they stand; returns how many.</summary>
+        public static int DOKill(this Component target)
+        {
+            return TweenManager.tweens.RemoveAll(t => t.target == target.transform);
+        }
     }
 
     /// <summary>Runs the tweens; the engine stand-in calls Update once a frame.</summary>
     public static class TweenManager
     {
-        static readonly List<Tween> tweens = new List<Tween>();
+        internal static readonly List<Tween> tweens = new List<Tween>();
 
         internal static Tweener To(Transform target, Func<Vector3> getter, Action<Vector3> setter, Vector3 to, float duration, bool snapping)
         {

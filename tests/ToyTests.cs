@@ -29,6 +29,7 @@ public class ToyTests : SceneTest
         toys = new MoveItem[] { dog.FrisBeeControl = Toy<MoveItemFrisBee>(), dog.BoneControl = Toy<MoveItemBone>(),
             dog.TornadoControl = Toy<MoveItemTornado>(), pet.BallControl = dog.BallControl = Toy<MoveItemBall>(),
             dog.LightingControl = Toy<MoveItemLighting>() };
+        for (int i = 0; i < 5; i++) toys[i].MoveTime = 1 + i * 0.5f;
         Host.Frame();
     }
 
@@ -42,6 +43,7 @@ public class ToyTests : SceneTest
     }
 
     bool Button(int n) { return drag.ButtonRoot.Find("Item" + n).gameObject.activeSelf; }
+    static void Near(Vector3 a, Vector3 b, float d) { Assert.InRange(Vector3.Distance(a, b), 0, d); }
 
     [Fact]
     public void EachToyIsThrownAndComesBack()
@@ -62,11 +64,13 @@ public class ToyTests : SceneTest
             Assert.Equal(RepeatStateMachine.AnimalsStates.Stop, pet.repeatSet.currentState);
             Assert.Equal(pet.IdlePos.position, pet.transform.position);
 
-            Host.Run(1.5f);
+            Host.Frame();
+            Near(pet.IdlePos.position, toy.transform.position, 0.3f);
+            Host.Run(toy.MoveTime / 2);
             Assert.True(toy.IsMove);
-            Assert.NotEqual(pet.transform.position, toy.transform.position);
             if (n >= 3) Assert.InRange(drag.ProgressBar.localScale.x, 0.4f, 0.6f);
-            Host.Run(1.6f);
+            Host.Run(toy.MoveTime / 2 + 0.1f);
+            Near(pet.IdlePos.position + toy.MoveOffset, toy.transform.position, 0.01f);
             Assert.False(toy.gameObject.activeSelf || toy.IsMove || drag.Progress.activeSelf);
             Assert.True(Button(n) && pet.PlayerTree.enabled);
             Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, pet.repeatSet.currentState);
@@ -83,9 +87,26 @@ public class ToyTests : SceneTest
             pet.ClickAniButton(n.ToString());
             Host.Run(1f);
             dog.enabled = false;
-            Assert.False(toys[n - 1].IsMove || toys[n - 1].gameObject.activeSelf || pet.IsMoveBall);
+            Vector3 at = toys[n - 1].transform.position;
+            Host.Run(0.5f);
+            Assert.Equal(at, toys[n - 1].transform.position);
+            Assert.False(toys[n - 1].IsMove || toys[n - 1].gameObject.activeSelf || pet.IsMoveBall || drag.Progress.activeSelf);
+            Assert.True(Button(n) && pet.PlayerTree.enabled);
             Assert.Equal(RepeatStateMachine.AnimalsStates.Idle, pet.repeatSet.currentState);
         }
+    }
+
+    [Fact]
+    public void OneToyAtATime()
+    {
+        Build();
+        pet.ClickAniButton("1");
+        Host.Run(0.5f);
+        pet.ClickAniButton("2");
+        Assert.False(toys[1].gameObject.activeSelf);
+        Host.Run(1f);
+        Assert.False(toys[0].gameObject.activeSelf);
+        Assert.True(Button(1) && Button(2) && pet.PlayerTree.enabled);
     }
 
     [Fact]
