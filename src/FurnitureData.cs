@@ -1,12 +1,10 @@
 using UnityEngine;
-using System;
 
 /// <summary>
-/// One entry of a ReplacFurnitureReaction. The choice for a room and a type is kept in PlayerPrefs
-/// as the chosen entry's path.
+/// One entry of a ReplacFurnitureReaction, an asset of its own. The choice for a room and a type is
+/// kept in PlayerPrefs as the chosen entry's path.
 /// </summary>
-[Serializable]
-public abstract class FurnitureData
+public abstract class FurnitureData : ScriptableObject
 {
     public bool furniture_is_slelect;
     string furniture_key;

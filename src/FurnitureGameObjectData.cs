@@ -1,6 +1,3 @@
-using System;
-
-[Serializable]
 public class FurnitureGameObjectData : FurnitureData
 {
     public string furniture_gameobj;

@@ -1,6 +1,3 @@
-using System;
-
-[Serializable]
 public class FurnitureMetialData : FurnitureData
 {
     public string furniture_name;

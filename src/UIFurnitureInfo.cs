@@ -9,7 +9,8 @@ public class UIFurnitureInfo : MonoBehaviour
 
     public GameObject _game_obj;
     /// <summary>
-    /// One button an entry.
+    /// One button an entry; an outdoor reaction's entry n+4 styles its second target along with
+    /// entry n, so only its first Length - 4 entries get a button.
     /// </summary>
     public GameObject[] _furniture_items = new GameObject[0];
     ReplacFurnitureReaction current_reaction;
@@ -23,9 +24,10 @@ public class UIFurnitureInfo : MonoBehaviour
     {
         current_reaction = _reaction;
         _game_obj.SetActive(true);
+        int _shown = _reaction.furnituredatas.Length - (_reaction.is_outdoor ? 4 : 0);
         for (int i = 0; i < _furniture_items.Length; i++)
         {
-            _furniture_items[i].SetActive(i < _reaction.furnituredatas.Length);
+            _furniture_items[i].SetActive(i < _shown);
         }
     }
 

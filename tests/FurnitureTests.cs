@@ -23,8 +23,13 @@ public class FurnitureTests : SceneTest
     class Later : DelayedReaction { public int done; protected override void ImmediateReaction() => done++; }
 
     static Material M(string path) => Resources.Register(path, new Material());
-    static FurnitureMetialData Md(string path, bool s = false, int l = 0) =>
-        new FurnitureMetialData { furniture_material = path, furniture_is_slelect = s, furniture_unlocklevel = l, furniture_is_mark = true };
+    static FurnitureMetialData Md(string path, bool s = false, int l = 0)
+    {
+        var d = ScriptableObject.CreateInstance<FurnitureMetialData>();
+        d.furniture_material = path; d.furniture_is_slelect = s; d.furniture_unlocklevel = l; d.furniture_is_mark = true;
+        return d;
+    }
+    static FurnitureGameObjectData Gd(string path) { var d = ScriptableObject.CreateInstance<FurnitureGameObjectData>(); d.furniture_gameobj = path; return d; }
     static GameObject Target() { var g = new GameObject(); g.AddComponent<MeshRenderer>(); return g; }
     static Material Mat(GameObject g) => g.GetComponent<MeshRenderer>().material;
     static Transform[] Under(GameObject g) => g.GetComponentsInChildren<Transform>().Skip(1).ToArray();
@@ -63,7 +68,7 @@ public class FurnitureTests : SceneTest
         GameObject t0 = Target(), t1 = Target();
         new GameObject().transform.parent = t0.transform;
         Transform tabs = new GameObject().transform;
-        UIFurnitureButton other = Tab(tabs, null), tab = Tab(tabs, C(R(Room.LivingRoom, FT.Light, new FurnitureData[] { Md("Blue"), new FurnitureGameObjectData { furniture_gameobj = "Lamp" } }, t0, t1)));
+        UIFurnitureButton other = Tab(tabs, null), tab = Tab(tabs, C(R(Room.LivingRoom, FT.Light, new FurnitureData[] { Md("Blue"), Gd("Lamp") }, t0, t1)));
         Host.Frame();
         other.ButtonClick();
         sounds.SoundSource.clip = null;
@@ -84,7 +89,9 @@ public class FurnitureTests : SceneTest
     public void ChoiceIsKept()
     {
         Material b = M("B");
-        Pick(R(Room.BedRoom, FT.Floor, new[] { Md("A", true), Md("B") }, Target()), 1);
+        FurnitureMetialData[] d = { Md("A", true), Md("B"), Md("C", true) };
+        Pick(R(Room.BedRoom, FT.Floor, d, Target()), 1);
+        Assert.Equal(new[] { false, true, false }, d.Select(x => x.furniture_is_slelect));
         Host.NewScene();
         GameObject t = Target();
         C(R(Room.BedRoom, FT.Floor, new[] { Md("A", true), Md("B") }, t));
@@ -107,7 +114,7 @@ public class FurnitureTests : SceneTest
             head.transform.position = Vector3.one;
             new GameObject().transform.parent = head.transform;
             Resources.Register(type + "_" + type, new GameObject(type + "!"));
-            ReplacFurnitureReaction r = R(Room.DressRoom, type, new[] { new FurnitureGameObjectData { furniture_gameobj = type + "" } }, head);
+            ReplacFurnitureReaction r = R(Room.DressRoom, type, new[] { Gd(type + "") }, head);
             r.AddHat = "_Hat";
             r.AddGlasses = "_Glasses";
             Pick(r);
@@ -149,16 +156,10 @@ public class FurnitureTests : SceneTest
         GameObject a = Target(), b = Target();
         ReplacFurnitureReaction r = R(Room.OutDoor, FT.Floor, d, a, b);
         r.is_outdoor = true;
-        Pick(r, 2);
-        Assert.Equal(new[] { "Out2", "Out6" }, new[] { Mat(a).name, Mat(b).name });
-    }
-
-    [Fact]
-    public void SelectsExactlyOne()
-    {
-        FurnitureMetialData[] d = { Md("A", true), Md("B"), Md("C", true) };
-        Pick(R(Room.LivingRoom, FT.Carpet, d, Target()), 1);
-        Assert.Equal(new[] { false, true, false }, d.Select(x => x.furniture_is_slelect));
+        info._furniture_items = d.Select(_ => new GameObject()).ToArray();
+        Pick(r, 3);
+        Assert.Equal(4, info._furniture_items.Count(i => i.activeSelf));
+        Assert.Equal(new[] { "Out3", "Out7" }, new[] { Mat(a).name, Mat(b).name });
     }
 
     [Fact]
