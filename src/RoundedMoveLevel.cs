@@ -44,7 +44,7 @@ public class RoundedMoveLevel : MonoBehaviour {
         Quaternion temp = Quaternion.AngleAxis(angle, Vector3.back);
         // The turn is added to the current target, so rapid hits build up rather than replacing
         // one another.
-        newRot = this.transform.rotation * temp;
+        newRot = newRot * temp;
     }
 
 	void Update () {
@@ -87,10 +87,9 @@ public class RoundedMoveLevel : MonoBehaviour {
 										List<Index> unlinked = createMesh.GetUnlinkedRotate ();
 										createMesh.RemoveBubbles (unlinked, CreateMesh.RemoveType.UnlinkRemoval);
 									}
+									continue;
 								}
 							}
-							// current_bubble still holds the reference after an edge pop, so the
-							// collision check can run a second time on the same bubble.
 							if (current_bubble && (current_bubble.type != Bubble.Type.Color15)) {
 								bool isCollid = false;
 								if (CommonDataBubble.current_game_addType == 1) {

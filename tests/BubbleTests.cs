@@ -64,14 +64,15 @@ public class BubbleTests : SceneTest
     [Fact]
     public void ShakeMovesNearBubblesAndSpringsBack()
     {
-        Bubble[] bs = { B(5, 5, T.Color1), B(5, 7, T.Color1), B(5, 8, T.Color1), B(2, 5, T.Color1), B(1, 5, T.Color1), B(4, 4, T.Color54) };
+        Bubble[] bs = { B(5, 5, T.Color1, 1), B(5, 7, T.Color1, 2), B(5, 8, T.Color1, 3), B(2, 5, T.Color1, 4), B(1, 5, T.Color1, 5), B(4, 4, T.Color54, 6) };
+        Vector3[] spots = bs.Select(b => b.transform.localPosition).ToArray();
         bool[] Moved(System.Action shake)
         {
             shake();
             Host.Run(0.2f);
-            bool[] moved = bs.Select(b => b.transform.localPosition != Vector3.zero).ToArray();
+            bool[] moved = bs.Select((b, i) => b.transform.localPosition != spots[i]).ToArray();
             Host.Run(1f);
-            Assert.All(bs, b => Assert.Equal(Vector3.zero, b.transform.localPosition));
+            Assert.Equal(spots, bs.Select(b => b.transform.localPosition));
             return moved;
         }
         Assert.Equal(new[] { true, true, false, true, false, false }, Moved(() => grid.BullShake(new Index(5, 5), new LBRect())));
@@ -93,6 +94,9 @@ public class BubbleTests : SceneTest
         B(0, 5, T.Color1, 0, 64); B(1, 5, T.Color1, 0, 128); B(4, 5, T.Color1, 0, -64); B(5, 5, T.Color1, 0, -128);
         Bubble popped = B(2, 5, T.Color1, 0, 192, "poolBall"), fallen = B(3, 4, T.Color1, -64, 192, "poolBall");
         Bubble popped2 = B(6, 5, T.Color1, 0, -192), fallen2 = B(7, 6, T.Color1, 64, -192);
+        // Past the wall and overlapping a bubble that stays; an overlapping pair inside the walls.
+        Bubble edge = B(8, 0, T.Color1, 125, 0, "poolBall"), near = B(9, 0, T.Color1, 66, 0);
+        Bubble[] pair = { B(10, 0, T.Color1, -50, 20), B(10, 1, T.Color1, -50, -20) };
         Host.Frame();
 
         level.RotateMove(new Vector3(-100, 100), new Vector3(-100, 0), rect, grid);
@@ -109,18 +113,22 @@ public class BubbleTests : SceneTest
         CommonDataBubble.current_game_addType = 1;
         Host.Run(4f);
         Turned(45);
-        Assert.Equal(4, grid.Count);
-        Assert.All(new[] { popped, fallen }, b => Assert.Equal((pool.transform, false), (b.transform.parent, b.gameObject.activeSelf)));
+        Assert.Equal(6, grid.Count);
+        Assert.All(new[] { popped, fallen, edge }, b => Assert.Equal((pool.transform, false), (b.transform.parent, b.gameObject.activeSelf)));
+        Assert.Equal(3, pool.GetComponent<SpawnPool>().despawned.Count);
         Assert.False(popped2 || fallen2);
+        Assert.True(near && pair[0] ^ pair[1]);
         GameObject[] fx = GameObject.FindGameObjectsWithTag("fx");
-        Assert.Equal(2, fx.Length);
+        Assert.Equal(4, fx.Length);
         Assert.Contains(fx, e => Vector3.Distance(e.transform.position, popped.transform.position) < 0.01f);
 
         level.Reset();
         Turned(0);
         level.RotateMove(new Vector3(100, 100), new Vector3(100, 0), rect, grid);
+        Host.Run(0.2f);
+        level.RotateMove(new Vector3(100, 100), new Vector3(100, 0), rect, grid);
         Host.Run(4f);
-        Turned(-45);
+        Turned(-90);
     }
 
     [Fact]
