@@ -48,16 +48,8 @@ public abstract class MoveItem : MonoBehaviour
         }
         if (time_left <= 0)
         {
-            EndMove();
+            Stop();
         }
-    }
-
-    /// <summary>
-    /// Lands the toy in play.
-    /// </summary>
-    public void EndMove()
-    {
-        Stop();
     }
 
     /// <summary>

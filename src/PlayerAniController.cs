@@ -91,7 +91,7 @@ public class PlayerAniController : MonoBehaviour
     {
         if (BallControl.IsMove)
         {
-            BallControl.EndMove();
+            BallControl.Stop();
         }
     }
 
