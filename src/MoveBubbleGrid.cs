@@ -220,9 +220,9 @@ public class MoveBubbleGrid : MonoBehaviour {
 		int start_row = MaxRow;
 		int end_row = ((start_row - 3) <= 0 ? 0 : (start_row - 3));
 
-		// The upper bound is exclusive, so the row MaxRow itself is never scanned; with a single
-		// occupied row the result is empty.
-		for( int r = end_row; r < start_row; r++) {
+		// Rows MaxRow-3 (or 0) to MaxRow, both included: the row nearest the shooter is scanned
+		// too, so a single occupied row gives its own colours.
+		for( int r = end_row; r <= start_row; r++) {
 			for( int c = 0; c < G.movecols; c++) {
 				Bubble b = boxGrid[r,c];
 				if(b != null) {

@@ -45,7 +45,7 @@ public class BubbleTests : SceneTest
 
         Assert.Equal(new[] { T.Color5, T.Color4 }, grid.GetAllUniqueTypes());
         Assert.Equal(new[] { T.Color5, T.Color5, T.Color4, T.Color6, T.Color2 }, grid.GetAllBubbleCanMoveTo().Select(b => b.type));
-        Assert.Equal(new[] { T.Color4 }, grid.GetAllWindowShowUniqueTypes());
+        Assert.Equal(new[] { T.Color4, T.Color5 }, grid.GetAllWindowShowUniqueTypes());
         CommonDataBubble.current_game_addType = CommonDataBubble.current_game_type = 1;
         Assert.Equal(new[] { T.Color5, T.Color4, T.Color6, T.Color2, T.Color3, T.Color1 }, grid.GetAllUniqueTypes());
         CommonDataBubble.current_game_type = 4;
