@@ -14,13 +14,15 @@ public class TouchMoveFoodTrigger : TouchMoveTrigger
 
     public override void TouchBeginMethed()
     {
-        MouthSet.MoveBegin(transform);
+        if (MouthSet != null)
+            MouthSet.MoveBegin(transform);
     }
 
     public override void TouchEndMethed2()
     {
 
-        MouthSet.MoveEnd();
+        if (MouthSet != null)
+            MouthSet.MoveEnd();
 
     }
 

@@ -83,6 +83,13 @@ public class FeedingTests : SceneTest
         Host.Run(0.5f);
         Drop(food = k.FoodIn(1), 3, 2);
         Assert.Equal(k.Slots[1].transform.position.x, food.transform.position.x);
+
+        // With no mouth in the scene when the food is enabled, a drag still goes back.
+        Object.DestroyImmediate(k.Mouth.gameObject);
+        food.SetActive(false);
+        food.SetActive(true);
+        Drop(food, 0, -1.3f);
+        Assert.Equal(k.Slots[1].transform.position.x, food.transform.position.x);
     }
 
     [Fact]
