@@ -49,11 +49,13 @@ public class ClickTrigger : MonoBehaviour
     {
         if (PlayerPrefsKey.IsMouseOverUI)
         {
+            ismove = false;
             return;
         }
 
         if (!Is_Start_AfterToilet)
         {
+            ismove = false;
             return;
         }
 
