@@ -11,15 +11,15 @@ public class ClickTrigger : MonoBehaviour
     public PLayerReactionCollection playreactioncollection;
     public bool ClickIsMove;//是否需要移动
     public Animator PlayerAnimator;
-    private bool Is_Start_AfterToilet;
+    private bool Is_Start_AfterDelay;
     public float Delay_Time;
     private bool ismove;
     public void Start()
     {
-        UnityEngine.Events.UnityAction<BaseEventData> _onclickDownR = new UnityEngine.Events.UnityAction<BaseEventData>(Click);
-        EventTrigger.Entry _TriggerEntryClickDown = new EventTrigger.Entry();
-        _TriggerEntryClickDown.eventID = EventTriggerType.PointerClick;
-        _TriggerEntryClickDown.callback.AddListener(_onclickDownR);
+        UnityEngine.Events.UnityAction<BaseEventData> _onClick = new UnityEngine.Events.UnityAction<BaseEventData>(Click);
+        EventTrigger.Entry _TriggerEntryClick = new EventTrigger.Entry();
+        _TriggerEntryClick.eventID = EventTriggerType.PointerClick;
+        _TriggerEntryClick.callback.AddListener(_onClick);
 
 
         UnityEngine.Events.UnityAction<BaseEventData> _onTouchMove = new UnityEngine.Events.UnityAction<BaseEventData>(TouchMove);
@@ -31,10 +31,10 @@ public class ClickTrigger : MonoBehaviour
         // The EventTrigger is added here, so the object must not already rely on its own
         // EventTrigger for these events.
         EventTrigger _trigger = this.gameObject.AddComponent<EventTrigger>();
-        _trigger.triggers.Add(_TriggerEntryClickDown);
+        _trigger.triggers.Add(_TriggerEntryClick);
         _trigger.triggers.Add(_TriggerEntryTouchMove);
 
-        Is_Start_AfterToilet = false;
+        Is_Start_AfterDelay = false;
         StartCoroutine(WaitToClick());
     }
 
@@ -42,7 +42,7 @@ public class ClickTrigger : MonoBehaviour
     {
         // Taps are ignored until Delay_Time seconds after Start.
         yield return new WaitForSeconds(Delay_Time);
-        Is_Start_AfterToilet = true;
+        Is_Start_AfterDelay = true;
     }
 
     private void Click(BaseEventData _data)
@@ -53,7 +53,7 @@ public class ClickTrigger : MonoBehaviour
             return;
         }
 
-        if (!Is_Start_AfterToilet)
+        if (!Is_Start_AfterDelay)
         {
             ismove = false;
             return;

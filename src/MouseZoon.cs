@@ -81,22 +81,22 @@ public class MouseZoon : MonoBehaviour {
 
 		if (playerRender == null) {
 			Transform t = transform.parent.parent;
-			Transform CamObj = t.Find ("CameraKitchenRoom/Player");
-			if (CamObj != null) {
+			Transform PlayerObj = t.Find ("CameraKitchenRoom/Player");
+			if (PlayerObj != null) {
 				if (CurrentPlayerType == PlayerAniController.PlayerType.Puppy) {
 					// These indices depend on the child order of renderers under the Player
 					// object, and they throw if that object has fewer renderers than the index.
-					playerRender = CamObj.GetComponentsInChildren<SkinnedMeshRenderer> () [1];
+					playerRender = PlayerObj.GetComponentsInChildren<SkinnedMeshRenderer> () [1];
 				} else if (CurrentPlayerType == PlayerAniController.PlayerType.HuskyDog) {
-					playerRender = CamObj.GetComponentsInChildren<SkinnedMeshRenderer> () [1];
-					playerRender2 = CamObj.GetComponentsInChildren<SkinnedMeshRenderer> () [3];
+					playerRender = PlayerObj.GetComponentsInChildren<SkinnedMeshRenderer> () [1];
+					playerRender2 = PlayerObj.GetComponentsInChildren<SkinnedMeshRenderer> () [3];
 				} else if (CurrentPlayerType == PlayerAniController.PlayerType.PuppyAndChick) {
-					playerRender = CamObj.GetComponentsInChildren<SkinnedMeshRenderer> () [1];
-					playerRender2 = CamObj.GetComponentsInChildren<SkinnedMeshRenderer> () [2];
+					playerRender = PlayerObj.GetComponentsInChildren<SkinnedMeshRenderer> () [1];
+					playerRender2 = PlayerObj.GetComponentsInChildren<SkinnedMeshRenderer> () [2];
 				} else if (CurrentPlayerType == PlayerAniController.PlayerType.Basset) {
-					playerRender = CamObj.GetComponentsInChildren<SkinnedMeshRenderer> () [0];
+					playerRender = PlayerObj.GetComponentsInChildren<SkinnedMeshRenderer> () [0];
 				} else {
-					playerRender = CamObj.GetComponentInChildren<SkinnedMeshRenderer> ();
+					playerRender = PlayerObj.GetComponentInChildren<SkinnedMeshRenderer> ();
 				}
 			}
 		}
@@ -213,9 +213,9 @@ public class MouseZoon : MonoBehaviour {
 			}
 		}
 
-		PlayerSoundControl floorscript =PlayerAnimator.gameObject.GetComponent<PlayerSoundControl> ();
-		if (floorscript != null) {
-			PlayEatAudio (floorscript.EatAudio);
+		PlayerSoundControl soundcontrol =PlayerAnimator.gameObject.GetComponent<PlayerSoundControl> ();
+		if (soundcontrol != null) {
+			PlayEatAudio (soundcontrol.EatAudio);
 		}
 
 		if (CurrentPlayerType == PlayerAniController.PlayerType.PuppyAndChick || CurrentPlayerType == PlayerAniController.PlayerType.HuskyDog) {
@@ -281,17 +281,17 @@ public class MouseZoon : MonoBehaviour {
 			// With more than three foods the slots form a wrapping window: slot 1 holds the
 			// current entry, slot 0 the previous one and slot 2 the next one. For example, with 5
 			// foods and current_food_tag 0, the slots show entries 4, 0, 1.
-			int foodtag2 = current_food_tag - 1;
-			if (foodtag2 < 0) {
-				foodtag2 = _foodlist.Count - 1;
+			int prev_food_tag = current_food_tag - 1;
+			if (prev_food_tag < 0) {
+				prev_food_tag = _foodlist.Count - 1;
 			}
-			ProductNextFood (_foodlist, 0, foodtag2, _move_tag);
+			ProductNextFood (_foodlist, 0, prev_food_tag, _move_tag);
 
-			int foodtag3 = current_food_tag + 1;
-			if (foodtag3 > _foodlist.Count - 1) {
-				foodtag3 = 0;
+			int next_food_tag = current_food_tag + 1;
+			if (next_food_tag > _foodlist.Count - 1) {
+				next_food_tag = 0;
 			}
-			ProductNextFood (_foodlist, 2, foodtag3, _move_tag);
+			ProductNextFood (_foodlist, 2, next_food_tag, _move_tag);
 		} else {
 			
 			// With three or fewer foods, entries map one-to-one onto slots, and any unused slot

@@ -31,10 +31,10 @@ public class PLayerReactionCollection : MonoBehaviour
         {
             // Transfer reactions get the currently clicked interaction object just before they
             // fire.
-            PLayerFinalIkTransferReaction isset = reactions[i] as PLayerFinalIkTransferReaction;
-            if (isset)
+            PLayerFinalIkTransferReaction transfer = reactions[i] as PLayerFinalIkTransferReaction;
+            if (transfer)
             {
-                isset.interactionObj = interactionObj;
+                transfer.interactionObj = interactionObj;
             }
 
             reactions[i].React(this);

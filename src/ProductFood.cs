@@ -119,11 +119,11 @@ public class ProductFood : MonoBehaviour
         }
 
 
-        ClickFoodTrigger _cickfoodtrigger = _load.GetComponent<ClickFoodTrigger>();
-        _cickfoodtrigger.EatFoodValue = _eatfoodvalue;
-        _cickfoodtrigger.playreactioncollection = clickreactioncollection;
-        _cickfoodtrigger.move_target = move_target;
-        _cickfoodtrigger.ClickIsMove = IsCanMove;
+        ClickFoodTrigger _clickfoodtrigger = _load.GetComponent<ClickFoodTrigger>();
+        _clickfoodtrigger.EatFoodValue = _eatfoodvalue;
+        _clickfoodtrigger.playreactioncollection = clickreactioncollection;
+        _clickfoodtrigger.move_target = move_target;
+        _clickfoodtrigger.ClickIsMove = IsCanMove;
 
         DelayRemoveFood _delayremovefood = _load.GetComponent<DelayRemoveFood>();
         _delayremovefood.move_target = move_target;

@@ -19,9 +19,9 @@ public class TouchMoveTrigger : MonoBehaviour {
     void Start()
 	{
 		UnityAction <BaseEventData> DownTriggerMethed = new UnityAction<BaseEventData>(TouchMove);
-		EventTrigger.Entry DownEntry = new EventTrigger.Entry();
-		DownEntry.eventID = EventTriggerType.Drag; //這邊約定為Drag事件   
-		DownEntry.callback.AddListener(DownTriggerMethed);                    //設定Drag事件監聽方法
+		EventTrigger.Entry DragEntry = new EventTrigger.Entry();
+		DragEntry.eventID = EventTriggerType.Drag; //這邊約定為Drag事件   
+		DragEntry.callback.AddListener(DownTriggerMethed);                    //設定Drag事件監聽方法
 
 		UnityAction <BaseEventData> UpTriggerMeted = new UnityAction<BaseEventData>(TouchEnd);
 		EventTrigger.Entry UpEntry = new EventTrigger.Entry();
@@ -35,7 +35,7 @@ public class TouchMoveTrigger : MonoBehaviour {
 
 		EventTrigger myEventTrigger = gameObject.AddComponent<EventTrigger>();
 
-		myEventTrigger.triggers.Add(DownEntry);
+		myEventTrigger.triggers.Add(DragEntry);
 		myEventTrigger.triggers.Add(UpEntry);
 		myEventTrigger.triggers.Add(StartEntry);
 	}
