@@ -12,8 +12,8 @@ public class MoveBubbleGrid : MonoBehaviour {
 	private Bubble[,] boxGrid;
 	private int _rows;
 	private int _cols;
-	private Vector3 SetPoint;
-	private Vector3 SetShark;
+	private Vector3 SetScale;
+	private Vector3 SetShake;
 
 	//These calls just redirect to the underlying 2D array just like BubbleGrid does
 	public Bubble Get(Index index) {
@@ -57,21 +57,21 @@ public class MoveBubbleGrid : MonoBehaviour {
 	/// <param name="index">Index.</param>
 	/// <param name="rect">Rect.</param>
 	public void BullShake(Index index, LBRect rect){
-		float shark_right = 8f; 
+		float shake_right = 8f; 
 		// Only rows strictly above start_row get shaken, so a hit on row 4 shakes rows 4 down to 1
 		// and never row 0.
 		int start_row = (index.row - 4) < 0 ? 0 : (index.row - 4);
 		for (int r = index.row; r > start_row; r--) {
-			float shark_top = 8f; 
+			float shake_top = 8f; 
 			float tween_time = 0.4f; 
 			// The sideways push shrinks by one unit per row away from the hit: 7, 6, 5, 4.
-			shark_right -= 1f;
+			shake_right -= 1f;
 			for (int c = 0; c < _cols; c++) {
 				Bubble b = boxGrid[r, c];
 				// Only columns within two of the hit column take part, and the three excluded
 				// types never move.
 				if (b != null && (Mathf.Abs (index.col - c) < 3) && b.type != Bubble.Type.Color54 && b.type != Bubble.Type.Color59 && b.type != Bubble.Type.Color60) {
-					shark_top -= 1f;
+					shake_top -= 1f;
 					// Each bubble shaken in a row gets a shorter tween and a smaller lift than the
 					// one before; six bubbles in a row would take the time down to 0.1 seconds.
 					tween_time -= 0.05f;
@@ -80,21 +80,21 @@ public class MoveBubbleGrid : MonoBehaviour {
 					// scale was set to exactly 1.08.
 					if (b.transform.localScale.x == 1.08f) {
 						b.transform.DOScale (Vector3.one, 0.2f).SetEase (Ease.InOutSine);
-						SetPoint.Set (1.08f, 1.08f, 1f);
-						b.transform.DOScale (SetPoint, 0.2f).SetDelay (0.2f).SetEase (Ease.InOutSine);
+						SetScale.Set (1.08f, 1.08f, 1f);
+						b.transform.DOScale (SetScale, 0.2f).SetDelay (0.2f).SetEase (Ease.InOutSine);
 					}
 					if ((index.col - c) < 3 && (index.col - c) >= 0) {
-						SetShark.Set(b.transform.localPosition.x - shark_right, b.transform.localPosition.y + shark_top, 0);
-						b.transform.DOLocalMove (SetShark, tween_time, false).SetEase (Ease.OutQuad);
+						SetShake.Set(b.transform.localPosition.x - shake_right, b.transform.localPosition.y + shake_top, 0);
+						b.transform.DOLocalMove (SetShake, tween_time, false).SetEase (Ease.OutQuad);
 					}
 					if ((index.col - c) > -3 && (index.col - c) < 0) {
-						SetShark.Set(b.transform.localPosition.x + shark_right, b.transform.localPosition.y + shark_top, 0);
-						b.transform.DOLocalMove (SetShark, tween_time, false).SetEase (Ease.OutQuad);
+						SetShake.Set(b.transform.localPosition.x + shake_right, b.transform.localPosition.y + shake_top, 0);
+						b.transform.DOLocalMove (SetShake, tween_time, false).SetEase (Ease.OutQuad);
 					}
 					// The return target is read from the current local position before the outward
 					// tween has moved it, so the bubble springs back to where it started.
-					SetShark.Set(b.transform.localPosition.x, b.transform.localPosition.y, 0);
-					b.transform.DOLocalMove (SetShark, tween_time, false).SetDelay(tween_time).SetEase (Ease.OutBack);
+					SetShake.Set(b.transform.localPosition.x, b.transform.localPosition.y, 0);
+					b.transform.DOLocalMove (SetShake, tween_time, false).SetDelay(tween_time).SetEase (Ease.OutBack);
 				}
 			}
 		}
@@ -108,32 +108,32 @@ public class MoveBubbleGrid : MonoBehaviour {
 	public void BullShakeRotate(Index index, LBRect rect){
 		// Same shake as BullShake, but with a stronger lift that drops by 2 per bubble, and the
 		// pulse always runs unless the type is excluded.
-		float shark_right = 8f; 
+		float shake_right = 8f; 
 		int start_row = (index.row - 4) < 0 ? 0 : (index.row - 4);
 		for (int r = index.row; r > start_row; r--) {
-			float shark_top = 15f; 
+			float shake_top = 15f; 
 			float tween_time = 0.4f; 
-			shark_right -= 1f;
+			shake_right -= 1f;
 			for (int c = 0; c < _cols; c++) {
 				Bubble b = boxGrid[r, c];
 				if (b != null && (Mathf.Abs (index.col - c) < 3)) {
-					shark_top -= 2f;
+					shake_top -= 2f;
 					tween_time -= 0.05f;
 					if (b.type != Bubble.Type.Color53 && b.type != Bubble.Type.Color54 && b.type != Bubble.Type.Color59 && b.type != Bubble.Type.Color60) {
 						b.transform.DOScale (Vector3.one, 0.2f).SetEase (Ease.InOutSine);
-						SetPoint.Set (1.08f, 1.08f, 1f);
-						b.transform.DOScale (SetPoint, 0.2f).SetDelay (0.2f).SetEase (Ease.InOutSine);
+						SetScale.Set (1.08f, 1.08f, 1f);
+						b.transform.DOScale (SetScale, 0.2f).SetDelay (0.2f).SetEase (Ease.InOutSine);
 					}
 					if ((index.col - c) < 3 && (index.col - c) >= 0) {
-						SetShark.Set(b.transform.localPosition.x - shark_right, b.transform.localPosition.y + shark_top, 0);
-						b.transform.DOLocalMove (SetShark, tween_time, false).SetEase (Ease.OutQuad);
+						SetShake.Set(b.transform.localPosition.x - shake_right, b.transform.localPosition.y + shake_top, 0);
+						b.transform.DOLocalMove (SetShake, tween_time, false).SetEase (Ease.OutQuad);
 					}
 					if ((index.col - c) > -3 && (index.col - c) < 0) {
-						SetShark.Set(b.transform.localPosition.x + shark_right, b.transform.localPosition.y + shark_top, 0);
-						b.transform.DOLocalMove (SetShark, tween_time, false).SetEase (Ease.OutQuad);
+						SetShake.Set(b.transform.localPosition.x + shake_right, b.transform.localPosition.y + shake_top, 0);
+						b.transform.DOLocalMove (SetShake, tween_time, false).SetEase (Ease.OutQuad);
 					}
-					SetShark.Set(b.transform.localPosition.x, b.transform.localPosition.y, 0);
-					b.transform.DOLocalMove (SetShark, tween_time, false).SetDelay(tween_time).SetEase (Ease.OutBack);
+					SetShake.Set(b.transform.localPosition.x, b.transform.localPosition.y, 0);
+					b.transform.DOLocalMove (SetShake, tween_time, false).SetDelay(tween_time).SetEase (Ease.OutBack);
 				}
 			}
 		}
