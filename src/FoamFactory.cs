@@ -38,13 +38,13 @@ public class FoamFactory : MonoBehaviour {
 
         if (can_add_foam)
         {
-            var Dummy = Instantiate(foam[Random.Range(0, foam.Length)]);
-            Dummy.transform.localScale = new Vector3(0, 0, 0);
-            Dummy.transform.DOScale(start_scal , 0.3f);
-            Dummy.SetActive(true);
-            Dummy.transform.position = _pos;
-            Dummy.transform.parent = _trans;
-            foam_list.Add(Dummy);
+            var new_foam = Instantiate(foam[Random.Range(0, foam.Length)]);
+            new_foam.transform.localScale = new Vector3(0, 0, 0);
+            new_foam.transform.DOScale(start_scal , 0.3f);
+            new_foam.SetActive(true);
+            new_foam.transform.position = _pos;
+            new_foam.transform.parent = _trans;
+            foam_list.Add(new_foam);
             if (playerstatemanager)
             {
                 // Spreads the missing cleanliness over the bubbles present, e.g. clean 60 with 4

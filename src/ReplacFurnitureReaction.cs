@@ -192,14 +192,14 @@ public class ReplacFurnitureReaction : Reaction
 				// GetComponentsInChildren includes the parent first, so skipping index 0 keeps the
 				// parent and destroys only the old models.
 				Transform[] _trans = replacefurnitureparent[0].GetComponentsInChildren<Transform>();
-				int temp = 0;
+				int _child_index = 0;
 				foreach(Transform t in _trans)
 				{
-					if(temp >= 1)
+					if(_child_index >= 1)
 					{
 						Destroy(t.gameObject);
 					}
-					temp++;
+					_child_index++;
 				}
 				GameObject _newObj = null;
 				if(currentFurnitureType == FurnitureType.Hat && !string.IsNullOrEmpty(AddHat))
@@ -265,66 +265,66 @@ public class ReplacFurnitureReaction : Reaction
 	/// </summary>
 	public string GetFurntureTypeName()
 	{
-		string _temp = string.Empty;
+		string _name = string.Empty;
 		switch(currentFurnitureType)
 		{
 			case FurnitureType.Bed:
-				_temp = "Bed";
+				_name = "Bed";
 				break;
 			case FurnitureType.Bedding:
-				_temp = "Bedding";
+				_name = "Bedding";
 				break;
 			case FurnitureType.Carpet:
-				_temp = "Carpet";
+				_name = "Carpet";
 				break;
 			case FurnitureType.Decoration:
-				_temp = "Decoration";
+				_name = "Decoration";
 				break;
 			case FurnitureType.Floor:
-				_temp = "Floor";
+				_name = "Floor";
 				break;
 			case FurnitureType.IceBox:
-				_temp = "IceBox";
+				_name = "IceBox";
 				break;
 			case FurnitureType.Light:
-				_temp = "Light";
+				_name = "Light";
 				break;
 			case FurnitureType.Painting:
-				_temp = "Painting";
+				_name = "Painting";
 				break;
 			case FurnitureType.Sofa:
-				_temp = "Sofa";
+				_name = "Sofa";
 				break;
 			case FurnitureType.Table:
-				_temp = "Table";
+				_name = "Table";
 				break;
 			case FurnitureType.Television:
-				_temp = "Television";
+				_name = "Television";
 				break;
 			case FurnitureType.Wallpaper:
-				_temp = "Wallpaper";
+				_name = "Wallpaper";
 				break;
 			case FurnitureType.Window:
-				_temp = "Window";
+				_name = "Window";
 				break;
 			case FurnitureType.DayNight:
-				_temp = "DayNight";
+				_name = "DayNight";
 				break;
 			case FurnitureType.Hat:
-				_temp = "Dress_Hat";
+				_name = "Dress_Hat";
 				break;
 			case FurnitureType.Eye:
-				_temp = "Dress_Eye";
+				_name = "Dress_Eye";
 				break;
 			case FurnitureType.Glasses:
-				_temp = "Dress_Glass";
+				_name = "Dress_Glass";
 				break;
 			case FurnitureType.Skin:
-				_temp = "Dress_Skin";
+				_name = "Dress_Skin";
 				break;
 		}
 
-		return _temp;
+		return _name;
 	}
 
 	/// <summary>
@@ -332,28 +332,28 @@ public class ReplacFurnitureReaction : Reaction
 	/// </summary>
 	public string GetFurntureSceneName()
 	{
-		string _temp = string.Empty;
+		string _name = string.Empty;
 
 		switch(room)
 		{
 			case PlayerStateManager.Room.OutDoor:
-				_temp = "OutDoorRoom";
+				_name = "OutDoorRoom";
 				break;
 			case PlayerStateManager.Room.LivingRoom:
-				_temp = "LivingRoom";
+				_name = "LivingRoom";
 				break;
 			case PlayerStateManager.Room.BedRoom:
-				_temp = "BedRoom";
+				_name = "BedRoom";
 				break;
 			case PlayerStateManager.Room.Kitchenroom:
-				_temp = "KitchenRoom";
+				_name = "KitchenRoom";
 				break;
 			case PlayerStateManager.Room.DressRoom:
-				_temp = "DressRoom";
+				_name = "DressRoom";
 				break;
 
 		}
 
-		return _temp;
+		return _name;
 	}
 }

@@ -6,7 +6,7 @@ public class UIMoreGames : MonoBehaviour
     public GameObject ClickButton;
     public GameObject CloseButton;
     private int CurrentIndex;
-    private int CurrentIndex2;
+    private int ShownIndex;
     readonly string[] GameLink = { "com.friends.catbubble",
                                 "com.forestfruit.crush",
                                 "talking.myasia.girl",
@@ -41,7 +41,7 @@ public class UIMoreGames : MonoBehaviour
             MorePanel[CurrentIndex].SetActive(true);
             // Keep the index that was shown, because CurrentIndex advances below and ClickDownLoad
             // must open the same game.
-            CurrentIndex2 = CurrentIndex;
+            ShownIndex = CurrentIndex;
             ClickButton.SetActive(true);
             CloseButton.SetActive(true);
             PlayerPrefsKey.IsShowNativeMore = true;
@@ -58,7 +58,7 @@ public class UIMoreGames : MonoBehaviour
     }
     public void ClickDownLoad()
     {
-        Application.OpenURL("market://details?id=" + GameLink[CurrentIndex2]);
+        Application.OpenURL("market://details?id=" + GameLink[ShownIndex]);
     }
     public void CloseMore()
     {
