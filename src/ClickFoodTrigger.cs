@@ -107,8 +107,7 @@ public class ClickFoodTrigger : ClickTrigger
         }
         else
         {
-            Vector3 _mouthzone = MouthZone().FoodMovePos.position;
-            transform.DOMove(_mouthzone, 0.5f);
+            transform.DOMove(MouthZone().FoodMovePos.position, 0.5f);
             // Disables the collider so the item cannot be tapped again mid-flight; the two-model
             // branch leaves it enabled.
             transform.GetComponent<Collider>().enabled = false;
@@ -139,8 +138,7 @@ public class ClickFoodTrigger : ClickTrigger
         }
         else
         {
-            MouseZoon _mouthZone = move_target.GetComponent<MouseZoon>();
-            return _mouthZone;
+            return move_target.GetComponent<MouseZoon>();
         }
     }
 }

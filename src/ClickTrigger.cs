@@ -16,16 +16,14 @@ public class ClickTrigger : MonoBehaviour
     private bool ismove;
     public void Start()
     {
-        UnityEngine.Events.UnityAction<BaseEventData> _onClick = new UnityEngine.Events.UnityAction<BaseEventData>(Click);
         EventTrigger.Entry _TriggerEntryClick = new EventTrigger.Entry();
         _TriggerEntryClick.eventID = EventTriggerType.PointerClick;
-        _TriggerEntryClick.callback.AddListener(_onClick);
+        _TriggerEntryClick.callback.AddListener(Click);
 
 
-        UnityEngine.Events.UnityAction<BaseEventData> _onTouchMove = new UnityEngine.Events.UnityAction<BaseEventData>(TouchMove);
         EventTrigger.Entry _TriggerEntryTouchMove = new EventTrigger.Entry();
         _TriggerEntryTouchMove.eventID = EventTriggerType.Drag;
-        _TriggerEntryTouchMove.callback.AddListener(_onTouchMove);
+        _TriggerEntryTouchMove.callback.AddListener(TouchMove);
 
 
         // The EventTrigger is added here, so the object must not already rely on its own

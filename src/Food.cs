@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Security.Cryptography;
-using UnityEngine.Events;
 using UnityEngine.Advertisements;
 
 public class Food : MonoBehaviour {
@@ -22,10 +21,9 @@ public class Food : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		UnityAction<BaseEventData> call = new UnityAction<BaseEventData>(Click);
 		EventTrigger.Entry _entry = new EventTrigger.Entry();
 		_entry.eventID = EventTriggerType.PointerDown;
-		_entry.callback.AddListener(call);
+		_entry.callback.AddListener(Click);
 		EventTrigger _eventtrigger = gameObject.AddComponent<EventTrigger>();
 		_eventtrigger.triggers.Add(_entry);
 	}

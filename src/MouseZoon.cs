@@ -80,8 +80,7 @@ public class MouseZoon : MonoBehaviour {
 	void InitPlayerRender(){
 
 		if (playerRender == null) {
-			Transform t = transform.parent.parent;
-			Transform PlayerObj = t.Find ("CameraKitchenRoom/Player");
+			Transform PlayerObj = transform.parent.parent.Find ("CameraKitchenRoom/Player");
 			if (PlayerObj != null) {
 				if (CurrentPlayerType == PlayerAniController.PlayerType.Puppy) {
 					// These indices depend on the child order of renderers under the Player
@@ -236,8 +235,7 @@ public class MouseZoon : MonoBehaviour {
 		if (CurrentPlayerType == PlayerAniController.PlayerType.Cat || CurrentPlayerType == PlayerAniController.PlayerType.Unicorn) {
 			
 		} else {
-			float hungernum = PlayerPrefsKey.GetStateHungerData ();
-			PlayerAnimator.SetFloat ("HungryValue", hungernum);
+			PlayerAnimator.SetFloat ("HungryValue", PlayerPrefsKey.GetStateHungerData ());
 			MoveEnd ();
 		}
 	}

@@ -41,10 +41,9 @@ public class RoundedMoveLevel : MonoBehaviour {
         if (this.transform.position.x < _ballPos.x)
         { angle = angle * -1; }
 
-        Quaternion temp = Quaternion.AngleAxis(angle, Vector3.back);
         // The turn is added to the current target, so rapid hits build up rather than replacing
         // one another.
-        newRot = newRot * temp;
+        newRot = newRot * Quaternion.AngleAxis(angle, Vector3.back);
     }
 
 	void Update () {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -18,20 +17,17 @@ public class TouchMoveTrigger : MonoBehaviour {
     }
     void Start()
 	{
-		UnityAction <BaseEventData> DownTriggerMethed = new UnityAction<BaseEventData>(TouchMove);
 		EventTrigger.Entry DragEntry = new EventTrigger.Entry();
 		DragEntry.eventID = EventTriggerType.Drag; //這邊約定為Drag事件   
-		DragEntry.callback.AddListener(DownTriggerMethed);                    //設定Drag事件監聽方法
+		DragEntry.callback.AddListener(TouchMove);                    //設定Drag事件監聽方法
 
-		UnityAction <BaseEventData> UpTriggerMeted = new UnityAction<BaseEventData>(TouchEnd);
 		EventTrigger.Entry UpEntry = new EventTrigger.Entry();
 		UpEntry.eventID = EventTriggerType.EndDrag; //這邊約定為EndDrag事件   
-		UpEntry.callback.AddListener(UpTriggerMeted);                   //設定EndDrag事件監聽方法
+		UpEntry.callback.AddListener(TouchEnd);                   //設定EndDrag事件監聽方法
 
-		UnityAction <BaseEventData> StartTriggerMeted = new UnityAction<BaseEventData>(TouchBegin);
 		EventTrigger.Entry StartEntry = new EventTrigger.Entry();
 		StartEntry.eventID = EventTriggerType.BeginDrag; //這邊約定為BeginDrag事件   
-		StartEntry.callback.AddListener(StartTriggerMeted);                   //設定BeginDrag事件監聽方法
+		StartEntry.callback.AddListener(TouchBegin);                   //設定BeginDrag事件監聽方法
 
 		EventTrigger myEventTrigger = gameObject.AddComponent<EventTrigger>();
 
