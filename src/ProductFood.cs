@@ -97,7 +97,7 @@ public class ProductFood : MonoBehaviour
         }
 
         // The copy carries the attached pivot, so the template can be destroyed right after.
-        GameObject _load = Instantiate(_food_load) as GameObject;
+        GameObject _load = Instantiate(_food_load);
         _load.name = _food_name;
 
         _load.transform.parent = this.transform;
@@ -150,7 +150,7 @@ public class ProductFood : MonoBehaviour
                 {
                     DestroyImmediate(_interactionobjleftend);
                 }
-                _interactionobjleftend = Instantiate(interactionSystem.transform.Find("LeftInteraction").gameObject) as GameObject;
+                _interactionobjleftend = Instantiate(interactionSystem.transform.Find("LeftInteraction").gameObject);
                 // The clone is placed at the original's world position; the original stays as the
                 // template for later spawns.
                 _interactionobjleftend.transform.position = interactionSystem.transform.Find("LeftInteraction").transform.position;
@@ -162,7 +162,7 @@ public class ProductFood : MonoBehaviour
                 {
                     DestroyImmediate(_interactionobjrightend);
                 }
-                _interactionobjrightend = Instantiate(interactionSystem.transform.Find("RightInteraction").gameObject) as GameObject;
+                _interactionobjrightend = Instantiate(interactionSystem.transform.Find("RightInteraction").gameObject);
                 _interactionobjrightend.transform.position = interactionSystem.transform.Find("RightInteraction").transform.position;
                 _interactionobjend.interactionObj = _interactionobjrightend.GetComponent<InteractionObject>();
             }
